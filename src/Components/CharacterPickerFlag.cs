@@ -1,0 +1,7 @@
+using RoR2;
+using UnityEngine;
+
+namespace RespawnEquipment.Components
+{
+    public class CharacterPickerFlag : MonoBehaviour { }
+}
