@@ -67,6 +67,7 @@ namespace RespawnEquipment
             equipmentDef.foodRelated = foodRelated;
             equipmentDef.appearsInSinglePlayer = appearsInSinglePlayer;
             equipmentDef.appearsInMultiPlayer = appearsInMultiPlayer;
+            equipmentDef.canBeRandomlyTriggered = canBeRandomlyTriggered;
 
             equipmentDef.pickupIconSprite = pickupIconSprite?.Invoke() ?? Addressables.LoadAssetAsync<Sprite>(GameAssetPathsBetter.RoR2_Base_Common_MiscIcons.texMysteryIcon_png).WaitForCompletion();
             equipmentDef.pickupModelPrefab = pickupModelPrefab?.Invoke() ?? Addressables.LoadAssetAsync<GameObject>(GameAssetPathsBetter.RoR2_Base_Mystery.PickupMystery_prefab).WaitForCompletion();
