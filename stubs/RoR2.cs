@@ -33,7 +33,8 @@ namespace RoR2
     {
         public string nameToken, pickupToken, descriptionToken, loreToken;
         public float cooldown;
-        public bool canDrop, enigmaCompatible, isLunar, isBoss, foodRelated, appearsInSinglePlayer, appearsInMultiPlayer, canBeRandomlyTriggered;
+        public bool canDrop, enigmaCompatible, isLunar, isBoss, foodRelated, appearsInSinglePlayer, appearsInMultiPlayer;
+        public bool canBeRandomlyTriggered = true;
         public Sprite pickupIconSprite;
         public GameObject pickupModelPrefab;
         public EquipmentIndex equipmentIndex = EquipmentIndex.None;
