@@ -57,7 +57,7 @@ namespace BepInEx.Configuration
     {
         public ConfigDefinition Definition;
 
-        public abstract object BoxedValue { get; set; }
+        public abstract object BoxedValue { set; }
     }
 
     public class ConfigEntry<T> : ConfigEntryBase
@@ -78,7 +78,6 @@ namespace BepInEx.Configuration
 
         public override object BoxedValue
         {
-            get => Value;
             set => Value = (T)Convert.ChangeType(value, typeof(T));
         }
     }
