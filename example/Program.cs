@@ -1,5 +1,4 @@
-// The host: loads the plug-in as the chainloader does, beside Risk of Options, and plays the game (server and client at once)
-// for one player who holds the Umbrous Transceiver, driven by typed commands.
+// The host: loads the plug-in as the chainloader does and plays the game for one player, driven by typed commands.
 using System;
 using System.Collections.Generic;
 using System.Linq;

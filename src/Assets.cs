@@ -31,11 +31,9 @@ namespace RespawnEquipment
 
         private static void GetAssetBundle()
         {
-            using (var assetStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("RespawnEquipment.mwmwrespawnequipmentbundle"))
-            {
-                if (assetStream is not null)
-                    assetBundle = AssetBundle.LoadFromStream(assetStream);
-            }
+            var assetStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("RespawnEquipment.mwmwrespawnequipmentbundle");
+            if (assetStream is not null)
+                assetBundle = AssetBundle.LoadFromStream(assetStream);
         }
 
         private static void CreateCharacterSelectUI()
@@ -53,7 +51,7 @@ namespace RespawnEquipment
             var pickupPickerPanel = characterSelectUI.GetComponent<PickupPickerPanel>();
             charPickerPanel.gridlayoutGroup = pickupPickerPanel.gridlayoutGroup;
             charPickerPanel.buttonContainer = pickupPickerPanel.buttonContainer;
-            charPickerPanel.buttonPrefab = pickupPickerPanel.buttonPrefab;
+            charPickerPanel.buttonPrefab = PrefabAPI.InstantiateClone(pickupPickerPanel.buttonPrefab, "CharacterPickerButton", false);
             charPickerPanel.coloredImages = pickupPickerPanel.coloredImages;
             charPickerPanel.darkColoredImages = pickupPickerPanel.darkColoredImages;
             charPickerPanel.useLockSpriteForUnavailableOptions = pickupPickerPanel.useLockSpriteForUnavailableOptions;

@@ -1,4 +1,4 @@
-// Stand-in for MMHOOK's On.RoR2 hooks: the subscribers form a chain, each handed the next as orig; the innermost is the game's own, which knows no modded equipment.
+// Stand-in for MMHOOK's On.RoR2 hooks: a chain of subscribers; the innermost, the game's own, knows no modded equipment.
 using System;
 using Def = RoR2.EquipmentDef;
 using Slot = RoR2.EquipmentSlot;

@@ -80,7 +80,6 @@ namespace RoR2
         public bool HasBuff(BuffDef buff) => buffs.Contains(buff);
     }
 
-    // The equipment and its cooldown live on the master, as in the game's inventory, so they outlast a body.
     public class CharacterMaster : MonoBehaviour
     {
         public NetworkInstanceId bodyInstanceId;

@@ -4,7 +4,9 @@ using RespawnEquipment;
 using RiskOfOptions;
 using RiskOfOptions.OptionConfigs;
 using RoR2;
+using RoR2.UI;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using Xunit;
@@ -22,6 +24,7 @@ public class PluginTests
         Assert.Equal("matMalachiteOverlay", Assets.pickupTransceiverPrefab.GetComponentInChildren<MeshRenderer>().sharedMaterials[1].name);
         var equipment = EquipmentCatalog.GetEquipmentDef(UmbrousTransceiver.equipmentDef.equipmentIndex);
         Assert.Equal(("Umbrous Transceiver", "texRadioIcon", false), (RoR2.Language.GetString(equipment.nameToken), equipment.pickupIconSprite.name, equipment.canBeRandomlyTriggered));
+        Assert.True(Addressables.LoadAssetAsync<GameObject>("CommandPickerPanel.prefab").WaitForCompletion().GetComponent<PickupPickerPanel>().buttonPrefab.GetComponent<Image>());
     }
 
     [Fact]
