@@ -43,8 +43,8 @@ namespace RespawnEquipment
             characterSelectUI.GetComponent<MPButton>().enabled = false;
 
             // Set the panel's header text.
-            var flagThingTextMesh = characterSelectUI.transform.Find("MainPanel/Juice/Label").GetComponent<LanguageTextMeshController>();
-            flagThingTextMesh.token = Language.interactionHeaderToken;
+            var headerTextMesh = characterSelectUI.transform.Find("MainPanel/Juice/Label").GetComponent<LanguageTextMeshController>();
+            headerTextMesh.token = Language.interactionHeaderToken;
 
             // Let's get setting up these components!
             var charPickerPanel = characterSelectUI.AddComponent<Components.CharacterPickerPanel>();
